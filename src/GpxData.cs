@@ -168,10 +168,8 @@ namespace GpxEditor
                         }
                         break;
                     case XmlNodeType.EndElement:
-                        // Returning here skips the SortTrack and history reset below. Those two
-                        // lines run only when the reader reaches end of input without a closing
-                        // gpx tag.
-                        if (reader.Name.Equals("gpx")) return;
+                        // The closing gpx tag does not end the loop: reading goes on to the end
+                        // of input, so the SortTrack and history reset below always run.
                         break;
                     case XmlNodeType.Attribute:
                         break;
@@ -180,7 +178,9 @@ namespace GpxEditor
                 }
             }
 
-            // Passing null sorts the tracks and asks for no index back.
+            // Passing null sorts the lists and asks for no index back.
+            SortWayPoint(null);
+            SortRoute(null);
             SortTrack(null);
             // A freshly loaded document starts with nothing to undo.
             history.Reset();

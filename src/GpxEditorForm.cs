@@ -317,7 +317,7 @@ namespace GpxEditor
 			gpxData.Read(xr);
 			xr.Close();
 
-			int length = gpxData.TrackLength;
+			double length = gpxData.TrackLength;
 
 			updateListBox(listBox_targetWayPoint, gpxData.WayPoints);
 			updateListBox(listBox_targetRoute, gpxData.Routes);

@@ -1,0 +1,123 @@
+using System.IO;
+using System.Text;
+using System.Xml;
+using Xunit;
+
+namespace GpxEditor.Tests
+{
+    public class GpxDataTests
+    {
+        internal static GpxData Read(string path)
+        {
+            XmlTextReader xr = new XmlTextReader(new StreamReader(path, Encoding.UTF8));
+            xr.XmlResolver = null;
+            GpxData data = new GpxData();
+            data.Read(xr);
+            xr.Close();
+            return data;
+        }
+
+        [Fact]
+        public void Read_SortsWayPointsAndRoutesByNameAndTracksByStartTime()
+        {
+            GpxData data = Read(Ui.Data("sample.gpx"));
+
+            Assert.Equal(new[] { "Alpha", "東京" }, new[] { data.WayPoints[0].Name, data.WayPoints[1].Name });
+            Assert.Equal(new[] { "Beta Route", "Zeta Route" }, new[] { data.Routes[0].Name, data.Routes[1].Name });
+            Assert.Equal(new[] { "Earlier", "Later" }, new[] { data.Tracks[0].Name, data.Tracks[1].Name });
+            Assert.False(data.UndoAble);
+        }
+
+        [Fact]
+        public void Undo_RevertsEachKindOfStepAndRedoAppliesItAgain()
+        {
+            GpxData data = Read(Ui.Data("sample.gpx"));
+            GpxWayPoint tokyo = data.WayPoints[1];
+            GpxRoute beta = data.Routes[0];
+            GpxTrack earlier = data.Tracks[0];
+
+            GpxWayPoint renamed = new GpxWayPoint();
+            tokyo.CopyTo(renamed);
+            renamed.Name = "Aardvark";
+            Assert.Equal(0, data.UpdateWayPoint(1, renamed));
+            data.RemoveRoute(0);
+            GpxTrack copy = new GpxTrack();
+            earlier.CopyTo(copy);
+            data.AddTrack(copy);
+
+            data.Undo();
+            Assert.Equal(2, data.Tracks.Count);
+            Assert.Same(earlier, data.Tracks[0]);
+            data.Undo();
+            Assert.Same(beta, data.Routes[0]);
+            data.Undo();
+            Assert.Same(tokyo, data.WayPoints[1]);
+            Assert.Equal("Alpha", data.WayPoints[0].Name);
+            Assert.False(data.UndoAble);
+
+            data.Redo();
+            Assert.Same(renamed, data.WayPoints[0]);
+            data.Redo();
+            Assert.Equal("Zeta Route", data.Routes[0].Name);
+            Assert.True(data.RedoAble);
+        }
+
+        [Fact]
+        public void NewEdit_DropsTheStepsUndoneBeforeIt()
+        {
+            GpxData data = Read(Ui.Data("sample.gpx"));
+            data.RemoveWayPoint(0);
+            data.Undo();
+
+            data.RemoveTrack(1);
+
+            Assert.False(data.RedoAble);
+            data.Undo();
+            Assert.False(data.UndoAble);
+            Assert.Equal(2, data.WayPoints.Count);
+            Assert.Equal(2, data.Tracks.Count);
+        }
+
+        [Fact]
+        public void UpdateLatLonLimit_RecomputesBoundsOnlyForAnEditedFile()
+        {
+            GpxData data = Read(Ui.Data("sample.gpx"));
+            data.UpdateLatLonLimit();
+            Assert.Equal("0", data.Metadata.MaxLat);
+
+            data.RemoveTrack(1);
+            data.UpdateLatLonLimit();
+
+            Assert.Equal("35.6900000", data.Metadata.MaxLat);
+            Assert.Equal("35.6700000", data.Metadata.MinLat);
+            Assert.Equal("139.7000000", data.Metadata.MaxLon);
+            Assert.Equal("139.6700000", data.Metadata.MinLon);
+        }
+
+        [Fact]
+        public void WriteCSV_UsesTheGivenNameSpeedAndComment()
+        {
+            GpxWayPoint p = Read(Ui.Data("sample.gpx")).WayPoints[0];
+            StringWriterStream sw = new StringWriterStream();
+
+            p.WriteCSV(sw, "", 0, false);
+            p.WriteCSV(sw, "Cam", 60, true);
+
+            Assert.Equal("139.6900000,35.6850000,\"Alpha\"\n139.6900000,35.6850000,\"Cam@60\",\"First\"\n", sw.Text);
+        }
+
+        class StringWriterStream : StreamWriter
+        {
+            public StringWriterStream() : base(new MemoryStream(), new UTF8Encoding(false)) { }
+
+            public string Text
+            {
+                get
+                {
+                    Flush();
+                    return Encoding.UTF8.GetString(((MemoryStream)BaseStream).ToArray());
+                }
+            }
+        }
+    }
+}

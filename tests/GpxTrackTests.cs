@@ -1,0 +1,62 @@
+using System;
+using Xunit;
+
+namespace GpxEditor.Tests
+{
+    public class GpxTrackTests
+    {
+        static GpxTrack Later()
+        {
+            return GpxDataTests.Read(Ui.Data("sample.gpx")).Tracks[1];
+        }
+
+        [Fact]
+        public void Read_ComputesSegmentLengthAndSpeed()
+        {
+            GpxTrack t = Later();
+
+            Assert.Equal(111.32, t.Points[1].Length, 2);
+            Assert.Equal(10, t.Points[1].DeltaTimeSec);
+            Assert.Equal(11.132, t.Points[2].Speed, 3);
+            Assert.Equal(222.64, t.Length(), 2);
+        }
+
+        [Fact]
+        public void IsPointsOk_FlagsABackwardTimeStepOrASpeedOver83()
+        {
+            GpxData data = GpxDataTests.Read(Ui.Data("sample.gpx"));
+            Assert.True(data.Tracks[1].IsPointsOk());
+            Assert.False(data.Tracks[0].IsPointsOk());
+
+            GpxTrackPoint p = data.Tracks[1].Points[2];
+            p.DeltaTimeSec = -1;
+            Assert.False(data.Tracks[1].IsPointsOk());
+        }
+
+        [Fact]
+        public void RemovePoint_RecomputesTheSegmentOfTheNextPoint()
+        {
+            GpxTrack t = Later();
+
+            t.RemovePoint(1);
+
+            Assert.Equal(2, t.Points.Count);
+            Assert.Equal(222.64, t.Points[1].Length, 2);
+            Assert.Equal(20, t.Points[1].DeltaTimeSec);
+            Assert.Equal(11.132, t.Points[1].Speed, 3);
+        }
+
+        [Fact]
+        public void RemovePoint_ClearsTheSegmentOfANewFirstPoint()
+        {
+            GpxTrack t = Later();
+
+            t.RemovePoint(0);
+
+            Assert.Equal("35.6810000", t.Points[0].Lat);
+            Assert.Equal(0, t.Points[0].Length);
+            Assert.Equal(0, t.Points[0].Speed);
+            Assert.Equal(111.32, t.Length(), 2);
+        }
+    }
+}
