@@ -40,7 +40,10 @@ namespace GpxEditor.Tests
 
         protected void Press(string button)
         {
-            Ui.Find<Button>(Editor, "button_" + button).PerformClick();
+            Button b = Ui.Find<Button>(Editor, "button_" + button);
+            TabPage page = (TabPage)b.Parent;
+            ((TabControl)page.Parent).SelectedTab = page;
+            b.PerformClick();
         }
 
         protected MapViewForm Map
@@ -55,6 +58,7 @@ namespace GpxEditor.Tests
 
         public void Dispose()
         {
+            Ui.StopWaiting();
             if (Editor != null && !Editor.IsDisposed)
             {
                 if (Editor.Text.Contains("(*)")) Ui.Answer("No");

@@ -20,11 +20,20 @@ namespace GpxEditor.Tests
         /// <summary>
         /// Runs act on the next window that opens, from inside the modal loop that shows it.
         /// </summary>
+        static List<Timer> waiting = new List<Timer>();
+
+        public static void StopWaiting()
+        {
+            foreach (Timer t in waiting) t.Dispose();
+            waiting.Clear();
+        }
+
         public static void OnNextDialog(Action<Form> act)
         {
             List<Form> before = new List<Form>();
             foreach (Form f in Application.OpenForms) before.Add(f);
             Timer timer = new Timer();
+            waiting.Add(timer);
             timer.Interval = 50;
             timer.Tick += delegate
             {
