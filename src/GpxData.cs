@@ -72,8 +72,8 @@ namespace GpxEditor
         /// </summary>
         public void Read(XmlTextReader reader)
         {
-            // Reads until the closing gpx tag. Each child reader takes the reader past its own end
-            // tag, so this loop sees only top-level elements.
+            // Reads to the end of input. Each child reader takes the reader past its own end tag,
+            // so this loop sees only top-level elements.
             while (reader.Read())
             {
                 switch (reader.NodeType)
