@@ -18,6 +18,9 @@ namespace GpxEditor.Tests
             Dir = Path.Combine(Path.GetTempPath(), "gpxeditor-test-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Dir);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Dir);
+            // Mono's file dialogs fall back to the desktop folder when the last folder that they
+            // remember in ~/.mono is gone; a missing one would stop the test at a message box.
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Dir);
         }
 
         protected void Start()
