@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Security;
 using System.Xml;
 using System.Collections.Generic;
 
@@ -191,14 +192,14 @@ namespace GpxEditor
         /// </summary>
         public void Write(StreamWriter sw)
         {
-            // The document is built by plain string concatenation, so field values are written
-            // exactly as stored.
+            // The document is built by plain string concatenation, with each field value
+            // XML-escaped so that Read gives it back as stored.
             sw.Write("<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"no\" ?>\n");
-            sw.Write("<gpx xmlns=\"" + Xmlns +
-                                    "\" creator=\"" + Creator +
-                                    "\" version=\"" + version +
-                                    "\" xmlns:xsi=\"" + xmlns_xsi +
-                                    "\" xsi:schemaLocation=\"" + xsi_schemaLocation +
+            sw.Write("<gpx xmlns=\"" + SecurityElement.Escape(Xmlns) +
+                                    "\" creator=\"" + SecurityElement.Escape(Creator) +
+                                    "\" version=\"" + SecurityElement.Escape(version) +
+                                    "\" xmlns:xsi=\"" + SecurityElement.Escape(xmlns_xsi) +
+                                    "\" xsi:schemaLocation=\"" + SecurityElement.Escape(xsi_schemaLocation) +
                                     "\">\n");
 
             // Child order is fixed: metadata, then waypoints, routes and tracks.
@@ -430,12 +431,14 @@ namespace GpxEditor
         }
 
         /// <summary>
-        /// Orders tracks by the time of their first point. Every track in the list must therefore
-        /// have at least one point.
+        /// Orders tracks by the time of their first point. A track with no points, which Delete
+        /// Point can leave, sorts as if that time were empty.
         /// </summary>
         private static int compareTrack(GpxTrack t1, GpxTrack t2)
         {
-            return t1.Points[0].Time.CompareTo(t2.Points[0].Time);
+            string time1 = t1.Points.Count > 0 ? t1.Points[0].Time : "";
+            string time2 = t2.Points.Count > 0 ? t2.Points[0].Time : "";
+            return time1.CompareTo(time2);
         }
 
 

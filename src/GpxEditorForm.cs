@@ -639,6 +639,7 @@ namespace GpxEditor
 
 		private void button_editWayPoint_Click(object sender, System.EventArgs e)
 		{
+			if (listBox_targetWayPoint.SelectedIndex < 0) return;
 			int index = listBox_targetWayPoint.SelectedIndex;
 			GpxWayPoint newWayPoint = new GpxWayPoint();
 			// The dialog edits a copy. gpxData changes only on OK, through UpdateWayPoint, which
@@ -739,6 +740,7 @@ namespace GpxEditor
 
 		private void button_editRoute_Click(object sender, System.EventArgs e)
 		{
+			if (listBox_targetRoute.SelectedIndex < 0) return;
 			int index = listBox_targetRoute.SelectedIndex;
 			GpxRoute newRoute = new GpxRoute();
 			gpxData.Routes[index].CopyTo(newRoute);

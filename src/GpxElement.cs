@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Security;
 using System.Xml;
 
 namespace GpxEditor
@@ -124,9 +125,8 @@ namespace GpxEditor
             string elementName = Name;
             foreach (GpxAttribute a in Attributes)
             {
-                // Attribute values are written without escaping, so a quote inside a value breaks
-                // the output.
-                elementName = elementName + " " + a.Name + "=\"" + a.Value + "\"";
+                // Attribute values and text are escaped, so a quote or & inside comes back as read.
+                elementName = elementName + " " + a.Name + "=\"" + SecurityElement.Escape(a.Value) + "\"";
             }
             // When there are children, any Value is dropped on output, so mixed content does not
             // round-trip.
@@ -145,7 +145,7 @@ namespace GpxEditor
             }
             else
             {
-                sw.Write(prefix + "<" + elementName + ">" + Value + "</" + Name + ">\n");
+                sw.Write(prefix + "<" + elementName + ">" + SecurityElement.Escape(Value) + "</" + Name + ">\n");
             }
         }
     }

@@ -20,6 +20,11 @@ namespace GpxEditor
         /// <param name="reader">XmlTextReader</param>
         public GpxExtensions(XmlTextReader reader)
         {
+            // An empty <extensions/> has no end tag to stop at.
+            if (reader.IsEmptyElement)
+            {
+                return;
+            }
             // Reads from just after the extensions start tag; nested elements are read fully by
             // GpxElement before the loop goes on.
             while (reader.Read())
@@ -31,8 +36,6 @@ namespace GpxEditor
                         Children.Add(element);
                         break;
                     case XmlNodeType.EndElement:
-                        // An empty <extensions/> produces no end tag, so this loop would run on
-                        // past it.
                         if (reader.Name.Equals("extensions"))
                         {
                             return;

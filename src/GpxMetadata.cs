@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Security;
 using System.Xml;
 
 namespace GpxEditor
@@ -126,15 +127,15 @@ namespace GpxEditor
         {
             sw.Write("\n");
             sw.Write("  <metadata>\n");
-            sw.Write("    <link href=\"" + LinkHref + "\">\n");
-            sw.Write("      <text>" + LinkText + "</text>\n");
+            sw.Write("    <link href=\"" + SecurityElement.Escape(LinkHref) + "\">\n");
+            sw.Write("      <text>" + SecurityElement.Escape(LinkText) + "</text>\n");
             sw.Write("    </link>\n");
-            sw.Write("    <time>" + Time + "</time>\n");
+            sw.Write("    <time>" + SecurityElement.Escape(Time) + "</time>\n");
             // All four bounds attributes are always written, even when they are empty.
-            sw.Write("    <bounds maxlat=\"" + MaxLat +
-                                "\" maxlon=\"" + MaxLon +
-                                "\" minlat=\"" + MinLat +
-                                "\" minlon=\"" + MinLon +
+            sw.Write("    <bounds maxlat=\"" + SecurityElement.Escape(MaxLat) +
+                                "\" maxlon=\"" + SecurityElement.Escape(MaxLon) +
+                                "\" minlat=\"" + SecurityElement.Escape(MinLat) +
+                                "\" minlon=\"" + SecurityElement.Escape(MinLon) +
                                 "\"/>\n");
             sw.Write("  </metadata>\n");
         }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Security;
 using System.Xml;
 using System.Collections.Generic;
 
@@ -119,7 +120,7 @@ namespace GpxEditor
         {
             sw.Write("\n");
             sw.Write("  <rte>\n");
-            sw.Write("    <name>" + Name + "</name>\n");
+            sw.Write("    <name>" + SecurityElement.Escape(Name) + "</name>\n");
 
             if (Extensions != null) Extensions.Write(sw, "    ");
 

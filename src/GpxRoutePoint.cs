@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Security;
 using System.Xml;
 using System.Collections.Generic;
 
@@ -78,6 +79,7 @@ namespace GpxEditor
         {
             // Coordinates are read from the rtept tag's attributes before the reader moves into
             // child elements.
+            bool isEmptyElement = reader.IsEmptyElement;
             if (reader.MoveToFirstAttribute())
             {
                 do
@@ -93,6 +95,8 @@ namespace GpxEditor
                 }
                 while (reader.MoveToNextAttribute());
             }
+            // A self-closing <rtept .../> has no end tag to stop at.
+            if (isEmptyElement) return;
 
             string element = "";
 
@@ -153,31 +157,31 @@ namespace GpxEditor
         public void Write(StreamWriter sw)
         {
             // Indented one level deeper than wpt because it is nested inside rte.
-            sw.Write("    <rtept lat=\"" + Lat + "\" lon=\"" + Lon + "\">\n");
+            sw.Write("    <rtept lat=\"" + SecurityElement.Escape(Lat) + "\" lon=\"" + SecurityElement.Escape(Lon) + "\">\n");
             
 
             if (Ele.Length > 0)
             {
-                sw.Write("      <ele>" + Ele + "</ele>\n");
+                sw.Write("      <ele>" + SecurityElement.Escape(Ele) + "</ele>\n");
             }
 
-            sw.Write("      <name>" + Name + "</name>\n");
+            sw.Write("      <name>" + SecurityElement.Escape(Name) + "</name>\n");
 
             if (Cmt.Length > 0)
             {
-                sw.Write("      <cmt>" + Cmt + "</cmt>\n");
+                sw.Write("      <cmt>" + SecurityElement.Escape(Cmt) + "</cmt>\n");
             }
 
             if (Desc.Length > 0)
             {
-                sw.Write("      <desc>" + Desc + "</desc>\n");
+                sw.Write("      <desc>" + SecurityElement.Escape(Desc) + "</desc>\n");
             }
 
             // Unlike waypoints, sym is written only when it is set, because route points start
             // with none.
             if (Sym.Length > 0)
             {
-                sw.Write("      <sym>" + Sym + "</sym>\n");
+                sw.Write("      <sym>" + SecurityElement.Escape(Sym) + "</sym>\n");
             }
 
             if (Extensions != null) Extensions.Write(sw, "      ");

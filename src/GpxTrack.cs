@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Security;
 using System.Xml;
 
 namespace GpxEditor
@@ -197,11 +198,10 @@ namespace GpxEditor
         /// <param name="sw">Output</param>
         public void Write(StreamWriter sw)
         {
-            // Name and point text are written without XML escaping, so a name containing < or &
-            // produces invalid output.
+            // Name and point text are XML-escaped, so a name with < or & reads back unchanged.
             sw.Write("\n");
             sw.Write("  <trk>\n");
-            sw.Write("    <name>" + Name + "</name>\n");
+            sw.Write("    <name>" + SecurityElement.Escape(Name) + "</name>\n");
             if (Extensions != null)
             {
                 Extensions.Write(sw, "    ");
@@ -287,10 +287,9 @@ namespace GpxEditor
         {
             // An out-of-range idx throws here before any values are recomputed.
             Points.RemoveAt(idx);
-            if (idx == 0)
+            // Removing the only point leaves the list empty, with no new first point to clear.
+            if (idx == 0 && Points.Count > 0)
             {
-                // Removing the first point of a one-point list leaves it empty, and this index
-                // then throws.
                 GpxTrackPoint pt = Points[idx];
                 pt.DeltaX = 0;
                 pt.DeltaY = 0;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Security;
 using System.Xml;
 
 namespace GpxEditor
@@ -119,6 +120,7 @@ namespace GpxEditor
         public void Read(XmlTextReader reader)
         {
             // attrの取得
+            bool isEmptyElement = reader.IsEmptyElement;
             if (reader.MoveToFirstAttribute())
             {
                 do
@@ -133,10 +135,13 @@ namespace GpxEditor
                     }
                 } while (reader.MoveToNextAttribute());
             }
+            // An empty element such as <trkpt .../> has no end tag to stop at.
+            if (isEmptyElement)
+            {
+                return;
+            }
             // 名前：
             string ename = "";
-            // For an empty element such as <trkpt .../> there is no end tag, so this loop would
-            // read past it into following nodes.
             while (reader.Read())
             {
                 switch (reader.NodeType)
@@ -175,16 +180,16 @@ namespace GpxEditor
         /// <param name="sw">Output</param>
         public void Write(StreamWriter sw)
         {
-            sw.Write("      <trkpt lat=\"" + Lat + "\" lon=\"" + Lon + "\">\n");
+            sw.Write("      <trkpt lat=\"" + SecurityElement.Escape(Lat) + "\" lon=\"" + SecurityElement.Escape(Lon) + "\">\n");
             // Empty Ele and Time are left out, so points without elevation or time round-trip
             // unchanged.
             if (Ele.Length > 0)
             {
-                sw.Write("        <ele>" + Ele + "</ele>\n");
+                sw.Write("        <ele>" + SecurityElement.Escape(Ele) + "</ele>\n");
             }
             if (Time.Length > 0)
             {
-                sw.Write("        <time>" + Time + "</time>\n");
+                sw.Write("        <time>" + SecurityElement.Escape(Time) + "</time>\n");
             }
             if (Extensions != null)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Security;
 using System.Xml;
 using System.Collections.Generic;
 
@@ -103,6 +104,7 @@ namespace GpxEditor
         {
             // lat and lon come from the wpt tag's own attributes. They must be read before
             // reader.Read() moves past the tag.
+            bool isEmptyElement = reader.IsEmptyElement;
             if (reader.MoveToFirstAttribute())
             {
                 do
@@ -118,6 +120,8 @@ namespace GpxEditor
                 }
                 while (reader.MoveToNextAttribute());
             }
+            // A self-closing <wpt .../> has no end tag to stop at.
+            if (isEmptyElement) return;
 
             string element = "";
 
@@ -181,27 +185,27 @@ namespace GpxEditor
         public void Write(StreamWriter sw)
         {
             sw.Write("\n");
-            sw.Write("  <wpt lat=\"" + Lat + "\" lon=\"" + Lon + "\">\n");
+            sw.Write("  <wpt lat=\"" + SecurityElement.Escape(Lat) + "\" lon=\"" + SecurityElement.Escape(Lon) + "\">\n");
 
             // Empty optional fields are left out. name and sym are always written.
             if (Ele.Length > 0)
             {
-                sw.Write("    <ele>" + Ele + "</ele>\n");
+                sw.Write("    <ele>" + SecurityElement.Escape(Ele) + "</ele>\n");
             }
 
-            sw.Write("    <name>" + Name + "</name>\n");
+            sw.Write("    <name>" + SecurityElement.Escape(Name) + "</name>\n");
 
             if (Cmt.Length > 0)
             {
-                sw.Write("    <cmt>" + Cmt + "</cmt>\n");
+                sw.Write("    <cmt>" + SecurityElement.Escape(Cmt) + "</cmt>\n");
             }
 
             if (Desc.Length > 0)
             {
-                sw.Write("    <desc>" + Desc + "</desc>\n");
+                sw.Write("    <desc>" + SecurityElement.Escape(Desc) + "</desc>\n");
             }
 
-            sw.Write("    <sym>" + Sym + "</sym>\n");
+            sw.Write("    <sym>" + SecurityElement.Escape(Sym) + "</sym>\n");
 
             if (Extensions != null) Extensions.Write(sw, "    ");
 

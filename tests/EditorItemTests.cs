@@ -73,6 +73,25 @@ namespace GpxEditor.Tests
         }
 
         [Fact]
+        public void EditAfterUndo_WithNothingSelectedChangesNothing()
+        {
+            List("targetWayPoint").SelectedIndex = 0;
+            Press("deleteWayPoint");
+            List("targetRoute").SelectedIndex = 0;
+            Press("deleteRoute");
+            Ui.Menu(Editor, "Edit", "Undo");
+            Ui.Menu(Editor, "Edit", "Undo");
+
+            Press("editWayPoint");
+            Press("editRoute");
+
+            Assert.False(Editor.IsDisposed);
+            Assert.Equal(2, Data.WayPoints.Count);
+            Assert.Equal(2, Data.Routes.Count);
+            Assert.False(Data.UndoAble);
+        }
+
+        [Fact]
         public void Routes_EditShowsThePointsAndRenamesDeleteAndCopy()
         {
             List("targetRoute").SelectedIndex = 1;

@@ -9,7 +9,12 @@ namespace GpxEditor.Tests
     {
         internal static GpxData Read(string path)
         {
-            XmlTextReader xr = new XmlTextReader(new StreamReader(path, Encoding.UTF8));
+            return Read(new StreamReader(path, Encoding.UTF8));
+        }
+
+        static GpxData Read(TextReader text)
+        {
+            XmlTextReader xr = new XmlTextReader(text);
             xr.XmlResolver = null;
             GpxData data = new GpxData();
             data.Read(xr);
@@ -26,6 +31,48 @@ namespace GpxEditor.Tests
             Assert.Equal(new[] { "Beta Route", "Zeta Route" }, new[] { data.Routes[0].Name, data.Routes[1].Name });
             Assert.Equal(new[] { "Earlier", "Later" }, new[] { data.Tracks[0].Name, data.Tracks[1].Name });
             Assert.False(data.UndoAble);
+        }
+
+        [Fact]
+        public void WriteThenRead_GivesBackTextWithMarkupCharacters()
+        {
+            GpxData data = Read(new StringReader("<gpx creator=\"A &amp; B\"><metadata><link href=\"x?a=1&amp;b=2\"><text>&lt;T&gt;</text></link></metadata>"
+                + "<wpt lat=\"1\" lon=\"2\"><name>Fish &amp; Chips</name><cmt>a&lt;b</cmt><extensions><e k=\"say &quot;hi&quot;\">x &amp; y</e></extensions></wpt>"
+                + "<rte><name>R&amp;R</name><rtept lat=\"1\" lon=\"2\"><name>&lt;p&gt;</name></rtept></rte>"
+                + "<trk><name>T &amp; T</name><trkseg><trkpt lat=\"1\" lon=\"2\"><time>&lt;t&gt;</time></trkpt></trkseg></trk></gpx>"));
+            StringWriterStream sw = new StringWriterStream();
+            data.Write(sw);
+
+            GpxData back = Read(new StringReader(sw.Text));
+
+            Assert.Equal("A & B", back.Creator);
+            Assert.Equal("x?a=1&b=2", back.Metadata.LinkHref);
+            Assert.Equal("<T>", back.Metadata.LinkText);
+            Assert.Equal("Fish & Chips", back.WayPoints[0].Name);
+            Assert.Equal("a<b", back.WayPoints[0].Cmt);
+            GpxElement e = back.WayPoints[0].Extensions.Children[0];
+            Assert.Equal("say \"hi\"", e.Attributes[0].Value);
+            Assert.Equal("x & y", e.Value);
+            Assert.Equal("R&R", back.Routes[0].Name);
+            Assert.Equal("<p>", back.Routes[0].Points[0].Name);
+            Assert.Equal("T & T", back.Tracks[0].Name);
+            Assert.Equal("<t>", back.Tracks[0].Points[0].Time);
+        }
+
+        [Fact]
+        public void Read_StopsAtTheEndOfSelfClosingPointsAndExtensions()
+        {
+            GpxData data = Read(new StringReader("<gpx><wpt lat=\"1\" lon=\"2\"/><wpt lat=\"3\" lon=\"4\"><name>B</name><extensions/></wpt><wpt lat=\"5\" lon=\"6\"><name>C</name></wpt>"
+                + "<rte><name>R</name><rtept lat=\"1\" lon=\"2\"/><rtept lat=\"3\" lon=\"4\"/></rte>"
+                + "<trk><name>T1</name><trkseg><trkpt lat=\"1\" lon=\"2\"/><trkpt lat=\"3\" lon=\"4\"/></trkseg></trk>"
+                + "<trk><name>T2</name><trkseg><trkpt lat=\"5\" lon=\"6\"><time>2026-01-01T00:00:00Z</time></trkpt></trkseg></trk></gpx>"));
+
+            Assert.Equal(new[] { "", "B", "C" }, new[] { data.WayPoints[0].Name, data.WayPoints[1].Name, data.WayPoints[2].Name });
+            Assert.Equal("5", data.WayPoints[2].Lat);
+            Assert.Equal(2, data.Routes[0].Points.Count);
+            Assert.Equal("3", data.Routes[0].Points[1].Lat);
+            Assert.Equal(new[] { "T1", "T2" }, new[] { data.Tracks[0].Name, data.Tracks[1].Name });
+            Assert.Equal(2, data.Tracks[0].Points.Count);
         }
 
         [Fact]

@@ -47,6 +47,20 @@ namespace GpxEditor.Tests
         }
 
         [Fact]
+        public void RemovePoint_OfTheOnlyPointLeavesATrackWithNoPointsThatStillSorts()
+        {
+            GpxTrack t = new GpxTrack();
+            t.Points.Add(new GpxTrackPoint());
+
+            t.RemovePoint(0);
+
+            Assert.Empty(t.Points);
+            // TrackDialog's OK applies the emptied track through UpdateTrack, which sorts tracks.
+            GpxData data = GpxDataTests.Read(Ui.Data("sample.gpx"));
+            Assert.Equal(0, data.UpdateTrack(1, t));
+        }
+
+        [Fact]
         public void RemovePoint_ClearsTheSegmentOfANewFirstPoint()
         {
             GpxTrack t = Later();
