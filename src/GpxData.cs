@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Security;
 using System.Xml;
@@ -469,10 +470,10 @@ namespace GpxEditor
 
             // The bounds are stored as text with seven decimal places, the same format the DLat
             // and DLon setters use.
-            Metadata.MaxLat = String.Format("{0:F7}", l.MaxLat);
-            Metadata.MinLat = String.Format("{0:F7}", l.MinLat);
-            Metadata.MaxLon = String.Format("{0:F7}", l.MaxLon);
-            Metadata.MinLon = String.Format("{0:F7}", l.MinLon);
+            Metadata.MaxLat = String.Format(CultureInfo.InvariantCulture, "{0:F7}", l.MaxLat);
+            Metadata.MinLat = String.Format(CultureInfo.InvariantCulture, "{0:F7}", l.MinLat);
+            Metadata.MaxLon = String.Format(CultureInfo.InvariantCulture, "{0:F7}", l.MaxLon);
+            Metadata.MinLon = String.Format(CultureInfo.InvariantCulture, "{0:F7}", l.MinLon);
         }
 
         /// <summary>
@@ -481,7 +482,7 @@ namespace GpxEditor
         /// </summary>
         public static string TimeString(DateTime dt)
         {
-            return dt.ToString("yyyy-MM-ddTHH:mm:ssZ");
+            return dt.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture);
         }
     }
 }

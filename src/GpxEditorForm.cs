@@ -63,10 +63,12 @@ namespace GpxEditor
 			// positions below are skipped.
 			try
 			{
-				FileStream fs = new FileStream(settingsPath, FileMode.Open);
-				XmlSerializer xs = new XmlSerializer(typeof(GpxEditorSettings));
-				settings = (GpxEditorSettings)xs.Deserialize(fs);
-				fs.Close();
+				using (FileStream fs = new FileStream(settingsPath, FileMode.Open))
+				{
+					XmlSerializer xs = new XmlSerializer(typeof(GpxEditorSettings));
+					settings = (GpxEditorSettings)xs.Deserialize(fs);
+					fs.Close();
+				}
 				isSettingsLoadOk = true;
 			}
 			catch
@@ -309,13 +311,25 @@ namespace GpxEditor
 			closeAllTrackDialogs();
 
 			targetPath = dlg.FileName;
-			XmlTextReader xr = new XmlTextReader(new StreamReader(targetPath, System.Text.Encoding.UTF8));
-			// A null resolver stops the reader from fetching external DTDs or entities named in
-			// the file.
-			xr.XmlResolver = null;
-			gpxData = new GpxData();
-			gpxData.Read(xr);
-			xr.Close();
+			// A file that cannot be read or parsed leaves an empty, untitled target.
+			try
+			{
+				using (XmlTextReader xr = new XmlTextReader(new StreamReader(targetPath, System.Text.Encoding.UTF8)))
+				{
+					// A null resolver stops the reader from fetching external DTDs or entities named in
+					// the file.
+					xr.XmlResolver = null;
+					gpxData = new GpxData();
+					gpxData.Read(xr);
+					xr.Close();
+				}
+			}
+			catch
+			{
+				MessageBox.Show("GPXファイルの読み込みに失敗しました。", "エラー", MessageBoxButtons.OK);
+				resetTarget();
+				return;
+			}
 
 			double length = gpxData.TrackLength;
 
@@ -387,11 +401,21 @@ namespace GpxEditor
 			}
 
 			Encoding enc = new UTF8Encoding(false);
-			StreamWriter sw = new StreamWriter(targetPath, false, enc);
-			// The bounds are recomputed just before writing, so they match the current points.
-			gpxData.UpdateLatLonLimit();
-			gpxData.Write(sw);
-			sw.Close();
+			// A failure is reported, and the tracks below are still swapped back.
+			try
+			{
+				using (StreamWriter sw = new StreamWriter(targetPath, false, enc))
+				{
+					// The bounds are recomputed just before writing, so they match the current points.
+					gpxData.UpdateLatLonLimit();
+					gpxData.Write(sw);
+					sw.Close();
+				}
+			}
+			catch
+			{
+				MessageBox.Show("GPXファイルの保存に失敗しました。", "エラー", MessageBoxButtons.OK);
+			}
 
 			//--- トラックを戻す
 			foreach (TrackDialog dlg in trackDialogs)
@@ -437,7 +461,9 @@ namespace GpxEditor
 			settings.loadSaveDirectory = Path.GetDirectoryName(dlg.FileName);
 			targetPath = dlg.FileName;
 			saveToolStripMenuItem_Click(sender, e);
-			isSaveAsDone = true;
+			// A save that fails before Write completes leaves the edits undoable, so isResetOk
+			// does not discard them.
+			isSaveAsDone = !gpxData.UndoAble;
 		}
 
 		private void loadToolStripMenuItem_Click(object sender, System.EventArgs e)
@@ -454,11 +480,22 @@ namespace GpxEditor
 			if (dlg.ShowDialog() != DialogResult.OK) return;
 
 			settings.loadSaveDirectory = Path.GetDirectoryName(dlg.FileName);
-			XmlTextReader xr = new XmlTextReader(new StreamReader(dlg.FileName, System.Text.Encoding.UTF8));
-			xr.XmlResolver = null;
-			gpxBuffer = new GpxData();
-			gpxBuffer.Read(xr);
-			xr.Close();
+			try
+			{
+				using (XmlTextReader xr = new XmlTextReader(new StreamReader(dlg.FileName, System.Text.Encoding.UTF8)))
+				{
+					xr.XmlResolver = null;
+					gpxBuffer = new GpxData();
+					gpxBuffer.Read(xr);
+					xr.Close();
+				}
+			}
+			catch
+			{
+				MessageBox.Show("GPXファイルの読み込みに失敗しました。", "エラー", MessageBoxButtons.OK);
+				resetBuffer();
+				return;
+			}
 
 			updateListBox(listBox_bufferWayPoint, gpxBuffer.WayPoints);
 			updateListBox(listBox_bufferRoute, gpxBuffer.Routes);
@@ -500,12 +537,14 @@ namespace GpxEditor
 			{
 				// The CSV is written in Shift_JIS, one row per waypoint, using the name, speed and
 				// comment options from the POI dialog.
-				StreamWriter sw = new StreamWriter(dlg.FileName, false, Encoding.GetEncoding("shift_jis"));
-				foreach (GpxWayPoint wayPoint in gpxData.WayPoints)
+				using (StreamWriter sw = new StreamWriter(dlg.FileName, false, Encoding.GetEncoding("shift_jis")))
 				{
-					wayPoint.WriteCSV(sw, pointName, Speed, addComment);
-				}			
-				sw.Close();
+					foreach (GpxWayPoint wayPoint in gpxData.WayPoints)
+					{
+						wayPoint.WriteCSV(sw, pointName, Speed, addComment);
+					}			
+					sw.Close();
+				}
 			}
 			catch
 			{
@@ -615,14 +654,14 @@ namespace GpxEditor
 		//------------------------------------------------------------------------
 		private void button_deleteWayPoint_Click(object sender, System.EventArgs e)
 		{
-			// Deletes as many items as are selected, all at the first selected index. Each removal
-			// shifts the next item into that index. Afterward the index is moved down until it is
-			// a valid position, or -1 if the list is now empty.
+			// Deletes each selected item, from the last one up, so that a removal does not shift
+			// the items still to delete. Afterward the first selected index is moved down until it
+			// is a valid position, or -1 if the list is now empty.
 			if (listBox_targetWayPoint.SelectedIndices.Count <= 0) return;
 			int index = listBox_targetWayPoint.SelectedIndex;
-			for (int i = 0; i < listBox_targetWayPoint.SelectedIndices.Count; i++)
+			for (int i = listBox_targetWayPoint.SelectedIndices.Count - 1; i >= 0; i--)
 			{
-				gpxData.RemoveWayPoint(index);
+				gpxData.RemoveWayPoint(listBox_targetWayPoint.SelectedIndices[i]);
 			}
 			// Example: with 5 items, deleting index 4 leaves 4 items, so the index becomes 3.
 			for (; index > gpxData.WayPoints.Count - 1; index--);
@@ -706,7 +745,8 @@ namespace GpxEditor
 			wayPoint.Desc = wayPoint.Cmt;
 			if (showDialog)
 			{
-				wayPointDialog.ShowDialog(wayPoint, mapView, true);
+				// A cancelled dialog adds nothing; OK adds the waypoint, changed or not.
+				if (wayPointDialog.ShowDialog(wayPoint, mapView, true) == DialogResult.Cancel) return;
 			}
 			int index = gpxData.AddWayPoint(wayPoint);
 			updateListBox(listBox_targetWayPoint, gpxData.WayPoints);

@@ -60,6 +60,7 @@ namespace GpxEditor
                         GpxElement element = new GpxElement(reader);
                         Children.Add(element);
                         break;
+                    case XmlNodeType.CDATA:
                     case XmlNodeType.Text:
                         // When text comes in several parts, for example around a comment, only the
                         // last part is kept.

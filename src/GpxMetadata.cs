@@ -92,6 +92,7 @@ namespace GpxEditor
                         element = reader.Name;
 
                         break;
+                    case XmlNodeType.CDATA:
                     case XmlNodeType.Text:
 
                         // link

@@ -93,6 +93,7 @@ namespace GpxEditor
                         element = reader.Name;
 
                         break;
+                    case XmlNodeType.CDATA:
                     case XmlNodeType.Text:
 
                         if (element.Equals("name"))

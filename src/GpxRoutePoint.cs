@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Security;
 using System.Xml;
@@ -25,18 +26,18 @@ namespace GpxEditor
         public GpxExtensions Extensions = null;
 
         /// <summary>
-        /// The getter parses with the current culture and throws on empty or non-numeric text. The
-        /// setter stores seven decimal places.
+        /// Both read and write a dot as the decimal point, whatever the locale. The getter throws on
+        /// empty or non-numeric text. The setter stores seven decimal places.
         /// </summary>
         public double DLat
         {
             get
             {
-                return Convert.ToDouble(Lat);
+                return Convert.ToDouble(Lat, CultureInfo.InvariantCulture);
             }
             set
             {
-                Lat = String.Format("{0:F7}", value);
+                Lat = String.Format(CultureInfo.InvariantCulture, "{0:F7}", value);
             }
         }
 
@@ -44,11 +45,11 @@ namespace GpxEditor
         {
             get
             {
-                return Convert.ToDouble(Lon);
+                return Convert.ToDouble(Lon, CultureInfo.InvariantCulture);
             }
             set
             {
-                Lon = String.Format("{0:F7}", value);
+                Lon = String.Format(CultureInfo.InvariantCulture, "{0:F7}", value);
             }
         }
 
@@ -114,6 +115,7 @@ namespace GpxEditor
                         element = reader.Name;
 
                         break;
+                    case XmlNodeType.CDATA:
                     case XmlNodeType.Text:
 
                         if (element.Equals("ele"))

@@ -113,6 +113,7 @@ namespace GpxEditor
                         // while name was the most recent element.
                         ename = reader.Name;
                         break;
+                    case XmlNodeType.CDATA:
                     case XmlNodeType.Text:
                         if (ename.Equals("name"))
                         {
@@ -167,11 +168,11 @@ namespace GpxEditor
                                         double rot = Math.Abs(pB.DeltaDir) / pB.DeltaTimeSec;
                                         // This reduces to Length / DeltaDir, the turn radius; its
                                         // sign follows DeltaDir, and a zero DeltaDir gives
-                                        // infinity.
+                                        // infinity, so going straight has no side acceleration.
                                         double r = pB.Length * Math.PI * 2 / pB.DeltaDir / Math.PI / 2;
                                         // Side acceleration is ω²·r. For example 10 m in 1 s
                                         // turning 0.1 rad gives 0.01 × 100 = 1 m/s².
-                                        pB.SideAcc = rot * rot * r;
+                                        pB.SideAcc = (pB.DeltaDir != 0) ? rot * rot * r : 0;
                                     }
                                     else
                                     {
@@ -326,17 +327,26 @@ namespace GpxEditor
                     pt.DeltaDir += (Math.PI * 2);
                 }
                 pt.DeltaTimeSec = pt.TimeSec - pre.TimeSec;
-                // Unlike Read, there is no guard against a zero time span here, so a duplicate
-                // timestamp gives infinite or NaN speed.
-                pt.Speed = pt.Length / pt.DeltaTimeSec;
-                // The following point's Acceleration and DeltaDir are not recomputed, although
-                // they depended on this point's old values.
-                pt.Acceleration = pt.Speed - pre.Speed;
-                double rot = Math.Abs(pt.DeltaDir) / pt.DeltaTimeSec;
-                // Uses the absolute turn, so this radius is never negative, whereas the loop in
-                // Read keeps the sign.
-                double r = pt.Length * Math.PI * 2 / Math.Abs(pt.DeltaDir) / Math.PI / 2;
-                pt.SideAcc = rot * rot * r;
+                // As in Read, equal or backward timestamps give zero speed instead of dividing by
+                // a zero or negative span.
+                if (pt.DeltaTimeSec > 0)
+                {
+                    pt.Speed = pt.Length / pt.DeltaTimeSec;
+                    // The following point's Acceleration and DeltaDir are not recomputed, although
+                    // they depended on this point's old values.
+                    pt.Acceleration = pt.Speed - pre.Speed;
+                    double rot = Math.Abs(pt.DeltaDir) / pt.DeltaTimeSec;
+                    // Uses the absolute turn, so this radius is never negative, whereas the loop in
+                    // Read keeps the sign.
+                    double r = pt.Length * Math.PI * 2 / Math.Abs(pt.DeltaDir) / Math.PI / 2;
+                    pt.SideAcc = (pt.DeltaDir != 0) ? rot * rot * r : 0;
+                }
+                else
+                {
+                    pt.Speed = 0;
+                    pt.Acceleration = 0;
+                    pt.SideAcc = 0;
+                }
             }
         }
     }

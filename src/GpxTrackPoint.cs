@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Security;
 using System.Xml;
@@ -18,14 +19,13 @@ namespace GpxEditor
         {
             get
             {
-                // Parses with the current culture, so a comma-decimal locale misreads GPX values
-                // such as "35.1".
-                return Convert.ToDouble(Lat);
+                // GPX numbers use a dot whatever the locale, so "35.1" is read the same everywhere.
+                return Convert.ToDouble(Lat, CultureInfo.InvariantCulture);
             }
             set
             {
                 // Seven decimals limit the resolution to about 1 cm of latitude.
-                Lat = string.Format("{0:F7}", value);
+                Lat = string.Format(CultureInfo.InvariantCulture, "{0:F7}", value);
             }
         }
         /// <summary>
@@ -35,11 +35,11 @@ namespace GpxEditor
         {
             get
             {
-                return Convert.ToDouble(Lon);
+                return Convert.ToDouble(Lon, CultureInfo.InvariantCulture);
             }
             set
             {
-                Lon = string.Format("{0:F7}", value);
+                Lon = string.Format(CultureInfo.InvariantCulture, "{0:F7}", value);
             }
         }
         public string Lat = "";
@@ -153,6 +153,7 @@ namespace GpxEditor
                         }
                         ename = reader.Name;
                         break;
+                    case XmlNodeType.CDATA:
                     case XmlNodeType.Text:
                         if (ename.Equals("ele"))
                         {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace GpxEditor
 {
@@ -107,7 +108,7 @@ namespace GpxEditor
             DateTime dt;
             try
             {
-                dt = DateTime.Parse(s);
+                dt = DateTime.Parse(s, CultureInfo.InvariantCulture);
             }
             catch
             {

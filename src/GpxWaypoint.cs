@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Security;
 using System.Xml;
@@ -26,18 +27,19 @@ namespace GpxEditor
         public GpxExtensions Extensions = null;
 
         /// <summary>
-        /// The getter parses with the current culture and throws if Lat is empty or not numeric.
-        /// The setter writes seven decimals, so 35.5 becomes "35.5000000".
+        /// Both read and write a dot as the decimal point, whatever the locale. The getter throws
+        /// if Lat is empty or not numeric. The setter writes seven decimals, so 35.5 becomes
+        /// "35.5000000".
         /// </summary>
         public double DLat
         {
             get
             {
-                return Convert.ToDouble(Lat);
+                return Convert.ToDouble(Lat, CultureInfo.InvariantCulture);
             }
             set
             {
-                Lat = String.Format("{0:F7}", value);
+                Lat = String.Format(CultureInfo.InvariantCulture, "{0:F7}", value);
             }
         }
 
@@ -45,11 +47,11 @@ namespace GpxEditor
         {
             get
             {
-                return Convert.ToDouble(Lon);
+                return Convert.ToDouble(Lon, CultureInfo.InvariantCulture);
             }
             set
             {
-                Lon = String.Format("{0:F7}", value);
+                Lon = String.Format(CultureInfo.InvariantCulture, "{0:F7}", value);
             }
         }
 
@@ -141,6 +143,7 @@ namespace GpxEditor
                         element = reader.Name;
 
                         break;
+                    case XmlNodeType.CDATA:
                     case XmlNodeType.Text:
 
                         if (element.Equals("ele"))

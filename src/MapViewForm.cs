@@ -361,13 +361,14 @@ namespace GpxEditor
 			string scaleText = "";
 			if (e >= 1000)
 			{
-				scaleText = Convert.ToString(e / 1000) + "km";
+				scaleText = Convert.ToString(e / 1000.0) + "km";
 			}
 			else
 			{
 				scaleText = Convert.ToString(e) + "m";
 			}
 			g.DrawString(scaleText, this.defaultFont, this.blackBrush, new PointF((float)cl+32, (float)pl-12));
+			g.Dispose();
 
 			this.pictureBox_mainCanvas.Refresh();
 		}
@@ -794,8 +795,14 @@ namespace GpxEditor
 			Control me = sender as Control;
 			// The bitmap must match the picture box, because clearing uses the bitmap size while
 			// projection uses the control size.
+			Bitmap oldCanvas = this.mainCanvas;
 			this.mainCanvas = new Bitmap(me.Width, me.Height);
 			this.pictureBox_mainCanvas.Image = this.mainCanvas;
+			// The first call comes from InitializeComponent, before any canvas exists.
+			if (oldCanvas != null)
+			{
+				oldCanvas.Dispose();
+			}
 
 			this.updateMapView();
 		}
@@ -886,8 +893,9 @@ namespace GpxEditor
 			x = x - (x1 + x2);
 			y = y - (y1 + y2 + SystemInformation.CaptionHeight);
 
-			this.centerLat = canvasYToLat(y, this.centerLat); 
+			// Longitude first, because it converts with the latitude that the map was drawn at.
 			this.centerLon = canvasXToLon(x, this.centerLat, this.centerLon);
+			this.centerLat = canvasYToLat(y, this.centerLat); 
 
 			this.updateMapView();
 		}

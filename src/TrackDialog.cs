@@ -390,8 +390,8 @@ namespace GpxEditor
 			double length = this.newTrack.Length() / 1000.0;
 			double time = this.newTrack.TimeMinutes();
 			// Average speed is km per minute times 60, e.g. 12 km over 30 min gives 12 / 30 * 60 =
-			// 24 km/h.
-			string msg = String.Format("Track Length : {0:F2}km  Time : {1:F2}min.  Ave.Speed : {2:F2}km/h",length,time,(length / time * 60.0));
+			// 24 km/h. A track with no elapsed time shows zero.
+			string msg = String.Format("Track Length : {0:F2}km  Time : {1:F2}min.  Ave.Speed : {2:F2}km/h",length,time,(time > 0 ? length / time * 60.0 : 0.0));
 			this.label_property.Text = msg;
 
 			this.setupPointList();
@@ -537,6 +537,7 @@ namespace GpxEditor
 				preGY = gY;
 				preSideAccY = sideAccY;
 			}
+			g.Dispose();
 			this.pictureBox_speedAcc.Refresh();
 		}
 
@@ -580,7 +581,10 @@ namespace GpxEditor
 			}
 			this.newTrack.RemovePoint(index);
 
-			this.setupPointList();
+			// updateAll refills the list and the labels; the name being typed is kept.
+			string name = this.textBox_name.Text;
+			this.updateAll();
+			this.textBox_name.Text = name;
 
 			// スクロール再現
 			this.listBox_trackPoint.TopIndex = visibleFirstIndex;
@@ -667,8 +671,12 @@ namespace GpxEditor
 
 			// The canvas bitmap has a fixed size, so a resized picture box needs a new one before
 			// redrawing.
+			Bitmap oldCanvas = this.speedCanvas;
 			this.speedCanvas = new Bitmap(grph.Width,grph.Height);
 			this.pictureBox_speedAcc.Image = this.speedCanvas;
+			if(oldCanvas != null){
+				oldCanvas.Dispose();
+			}
 			this.updateSpeedCanvas();
 		}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 
 namespace GpxEditor
@@ -252,7 +253,8 @@ namespace GpxEditor
 		}
 
 		/// <summary>
-		/// Edits the given waypoint in place. OK returns OK only when a field was changed.
+		/// Edits the given waypoint in place. OK returns OK when a field was changed and Ignore
+		/// when none was; Cancel returns Cancel.
 		/// </summary>
 		public System.Windows.Forms.DialogResult ShowDialog(GpxWayPoint wayPoint,MapViewForm mapViewForm,bool isEditable)
 		{
@@ -284,11 +286,11 @@ namespace GpxEditor
 		private bool readLatLon(out double lat,out double lon)
 		{
 			lon = 0;
-			if(!Double.TryParse(this.textBox_lat.Text, out lat)){
+			if(!Double.TryParse(this.textBox_lat.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out lat)){
 				this.textBox_lat.Focus();
 				return false;
 			}
-			if(!Double.TryParse(this.textBox_lon.Text, out lon)){
+			if(!Double.TryParse(this.textBox_lon.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out lon)){
 				this.textBox_lon.Focus();
 				return false;
 			}
@@ -313,7 +315,7 @@ namespace GpxEditor
 				this.wayPoint.Sym.Equals(this.textBox_sym.Text) &&
 				this.wayPoint.Cmt.Equals(this.textBox_cmt.Text) &&
 				this.wayPoint.Desc.Equals(this.textBox_desc.Text)){
-				this.DialogResult = DialogResult.Cancel;
+				this.DialogResult = DialogResult.Ignore;
 				return;
 			}
 			this.wayPoint.Name = this.textBox_name.Text;

@@ -51,6 +51,23 @@ namespace GpxEditor.Tests
         }
 
         [Fact]
+        public void Open_OfAFileThatEndsTooSoonSaysSoAndLeavesAnEmptyTarget()
+        {
+            string path = Path.Combine(Dir, "cut.gpx");
+            File.WriteAllText(path, File.ReadAllText(Ui.Data("sample.gpx")).Substring(0, 600));
+            Start();
+            Open(Ui.Data("sample.gpx"));
+
+            Ui.Answer("Open", path, "OK");
+            Ui.Menu(Editor, "File", "Open");
+
+            Assert.False(Editor.IsDisposed);
+            Assert.Equal("GpxEditor", Editor.Text);
+            Assert.Empty(List("targetWayPoint").Items);
+            Assert.Empty(Data.Tracks);
+        }
+
+        [Fact]
         public void SaveAsAndSave_WriteGpxWithoutBomAndWithNewBounds()
         {
             string path = Path.Combine(Dir, "saved.gpx");
@@ -71,6 +88,14 @@ namespace GpxEditor.Tests
             Assert.Equal("35.7500000", saved.Metadata.MaxLat);
             Assert.Equal("139.2500000", saved.Metadata.MinLon);
             Assert.Equal("saved.gpx - GpxEditor", Editor.Text);
+
+            // A save that fails keeps the edits unsaved and the program running.
+            Editor.AddWayPoint(35.25, 139.25, false);
+            File.Delete(path);
+            Directory.CreateDirectory(path);
+            Ui.Answer("OK");
+            Ui.Menu(Editor, "File", "Save");
+            Assert.Equal("saved.gpx(*) - GpxEditor", Editor.Text);
         }
 
         [Fact]

@@ -73,6 +73,20 @@ namespace GpxEditor.Tests
         }
 
         [Fact]
+        public void DeleteWayPoints_SelectedApartDeletesOnlyThose()
+        {
+            Editor.AddWayPoint(35.5, 139.5, false);
+            List("targetWayPoint").ClearSelected();
+            List("targetWayPoint").SetSelected(0, true);
+            List("targetWayPoint").SetSelected(2, true);
+
+            Press("deleteWayPoint");
+
+            Assert.Single(Data.WayPoints);
+            Assert.Equal("Noname", Data.WayPoints[0].Name);
+        }
+
+        [Fact]
         public void EditAfterUndo_WithNothingSelectedChangesNothing()
         {
             List("targetWayPoint").SelectedIndex = 0;

@@ -37,7 +37,7 @@ namespace GpxEditor.Tests
         public void WriteThenRead_GivesBackTextWithMarkupCharacters()
         {
             GpxData data = Read(new StringReader("<gpx creator=\"A &amp; B\"><metadata><link href=\"x?a=1&amp;b=2\"><text>&lt;T&gt;</text></link></metadata>"
-                + "<wpt lat=\"1\" lon=\"2\"><name>Fish &amp; Chips</name><cmt>a&lt;b</cmt><extensions><e k=\"say &quot;hi&quot;\">x &amp; y</e></extensions></wpt>"
+                + "<wpt lat=\"1\" lon=\"2\"><name>Fish &amp; Chips</name><cmt>a&lt;b</cmt><desc><![CDATA[x & <y>]]></desc><extensions><e k=\"say &quot;hi&quot;\">x &amp; y</e></extensions></wpt>"
                 + "<rte><name>R&amp;R</name><rtept lat=\"1\" lon=\"2\"><name>&lt;p&gt;</name></rtept></rte>"
                 + "<trk><name>T &amp; T</name><trkseg><trkpt lat=\"1\" lon=\"2\"><time>&lt;t&gt;</time></trkpt></trkseg></trk></gpx>"));
             StringWriterStream sw = new StringWriterStream();
@@ -50,6 +50,7 @@ namespace GpxEditor.Tests
             Assert.Equal("<T>", back.Metadata.LinkText);
             Assert.Equal("Fish & Chips", back.WayPoints[0].Name);
             Assert.Equal("a<b", back.WayPoints[0].Cmt);
+            Assert.Equal("x & <y>", back.WayPoints[0].Desc);
             GpxElement e = back.WayPoints[0].Extensions.Children[0];
             Assert.Equal("say \"hi\"", e.Attributes[0].Value);
             Assert.Equal("x & y", e.Value);

@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Threading;
 using Xunit;
 
 namespace GpxEditor.Tests
@@ -19,6 +21,27 @@ namespace GpxEditor.Tests
             Assert.Equal(10, t.Points[1].DeltaTimeSec);
             Assert.Equal(11.132, t.Points[2].Speed, 3);
             Assert.Equal(222.64, t.Length(), 2);
+            // Going straight on has no side acceleration.
+            Assert.Equal(0, t.Points[2].SideAcc);
+        }
+
+        [Fact]
+        public void Coordinates_UseADotAsTheDecimalPointWhateverTheLocale()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(222.64, Later().Length(), 2);
+                GpxWayPoint p = new GpxWayPoint();
+                p.DLat = 35.5;
+                Assert.Equal("35.5000000", p.Lat);
+                Assert.Equal(35.5, p.DLat);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -50,12 +50,14 @@ namespace GpxEditor.Tests
         }
 
         /// <summary>
-        /// Answers the next dialog with a button, typing a file name first where one is given.
+        /// Answers the next dialog with a button, typing a file name first where one is given,
+        /// and the dialog after it with a second button where one is given.
         /// </summary>
-        public static void Answer(string button, string fileName = null)
+        public static void Answer(string button, string fileName = null, string nextButton = null)
         {
             OnNextDialog(dialog =>
             {
+                if (nextButton != null) Answer(nextButton);
                 if (fileName != null)
                 {
                     foreach (Control c in dialog.Controls)
