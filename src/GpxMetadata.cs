@@ -32,6 +32,8 @@ namespace GpxEditor
         {
             // Remembers the last element opened, so the text that follows can be matched to it.
             string element = "";
+            // An empty <metadata/> has no end tag to stop at.
+            if (reader.IsEmptyElement) return;
 
             while (reader.Read())
             {

@@ -69,6 +69,8 @@ namespace GpxEditor
             // Holds the last opened element, so only text under name sets Name. Text under rtept
             // is handled by GpxRoutePoint.Read, which returns before reaching this loop.
             string element = "";
+            // An empty <rte/> has no end tag to stop at.
+            if (reader.IsEmptyElement) return;
 
             while (reader.Read())
             {

@@ -91,7 +91,8 @@ namespace GpxEditor
             // 名前：
             string ename = "";
             // Reads on from just after the trk start tag and returns at its end tag, leaving the
-            // reader positioned after trk for the caller.
+            // reader positioned after trk for the caller. An empty <trk/> has no end tag to stop at.
+            if (reader.IsEmptyElement) return;
             while (reader.Read())
             {
                 switch (reader.NodeType)

@@ -63,17 +63,17 @@ namespace GpxEditor.Tests
         [Fact]
         public void Read_StopsAtTheEndOfSelfClosingPointsAndExtensions()
         {
-            GpxData data = Read(new StringReader("<gpx><wpt lat=\"1\" lon=\"2\"/><wpt lat=\"3\" lon=\"4\"><name>B</name><extensions/></wpt><wpt lat=\"5\" lon=\"6\"><name>C</name></wpt>"
+            GpxData data = Read(new StringReader("<gpx><metadata/><rte/><trk/><wpt lat=\"1\" lon=\"2\"/><wpt lat=\"3\" lon=\"4\"><name>B</name><extensions/></wpt><wpt lat=\"5\" lon=\"6\"><name>C</name></wpt>"
                 + "<rte><name>R</name><rtept lat=\"1\" lon=\"2\"/><rtept lat=\"3\" lon=\"4\"/></rte>"
                 + "<trk><name>T1</name><trkseg><trkpt lat=\"1\" lon=\"2\"/><trkpt lat=\"3\" lon=\"4\"/></trkseg></trk>"
                 + "<trk><name>T2</name><trkseg><trkpt lat=\"5\" lon=\"6\"><time>2026-01-01T00:00:00Z</time></trkpt></trkseg></trk></gpx>"));
 
             Assert.Equal(new[] { "", "B", "C" }, new[] { data.WayPoints[0].Name, data.WayPoints[1].Name, data.WayPoints[2].Name });
             Assert.Equal("5", data.WayPoints[2].Lat);
-            Assert.Equal(2, data.Routes[0].Points.Count);
-            Assert.Equal("3", data.Routes[0].Points[1].Lat);
-            Assert.Equal(new[] { "T1", "T2" }, new[] { data.Tracks[0].Name, data.Tracks[1].Name });
-            Assert.Equal(2, data.Tracks[0].Points.Count);
+            Assert.Equal(2, data.Routes[1].Points.Count);
+            Assert.Equal("3", data.Routes[1].Points[1].Lat);
+            Assert.Equal(new[] { "", "T1", "T2" }, new[] { data.Tracks[0].Name, data.Tracks[1].Name, data.Tracks[2].Name });
+            Assert.Equal(2, data.Tracks[1].Points.Count);
         }
 
         [Fact]
