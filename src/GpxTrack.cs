@@ -258,10 +258,9 @@ namespace GpxEditor
                 GpxTrackPoint ptFirst = Points[0];
                 GpxTrackPoint ptLast = Points[Points.Count - 1];
                 DateTime t0 = GpxUtil.StrToDateTime(ptFirst.Time);
-                // Although named sec, this value is in minutes: ticks divided by 60 and by 1.0e7.
-                // For example 90 s gives 1.5.
-                double sec = (GpxUtil.StrToDateTime(ptLast.Time).Ticks - t0.Ticks) / 60.0 / 1.0e7;
-                return sec;
+                // Ticks divided by 60 and by 1.0e7 give minutes. For example 90 s gives 1.5.
+                double minutes = (GpxUtil.StrToDateTime(ptLast.Time).Ticks - t0.Ticks) / 60.0 / 1.0e7;
+                return minutes;
             }
             return 0;
         }
