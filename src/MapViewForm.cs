@@ -148,7 +148,7 @@ namespace GpxEditor
 				}
 			}
 
-			this.scale = (double)scalePixels / (double)this.scaleValues[i-1];
+			this.scale = (double)scalePixels / this.scaleValues[i-1];
 
 			this.updateMapView();
 		}
@@ -632,7 +632,6 @@ namespace GpxEditor
 		
 		private void comboBox_scale_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			const int scalePixels = 100;
 			double newScaleValue = Convert.ToDouble(this.comboBox_scale.Text);
 			// A list value of 500 gives 100 / 500 = 0.2 pixels per meter.
 			scale = scalePixels / newScaleValue;

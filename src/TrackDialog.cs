@@ -428,20 +428,18 @@ namespace GpxEditor
 			int rightWidth = width - TrackDialog.accTitleWidth;
 
 			// 0Gライン Y座標
-			double zeroGY =  (double)height/2.0;
-			// 速度0ライン Y座標
-			double speed0Y = zeroGY;
+			double zeroGY =  height/2.0;
 			// 1Gライン Y座標
-			double g1Y = (double)height/4.0;
+			double g1Y = height/4.0;
 			// -1Gライン Y座標
-			double minus1GY = (double)height*3.0/4.0;
+			double minus1GY = height*3.0/4.0;
 
 			// 1ポイント描画幅
 			double pointWidth = rightWidth - leftWidth;
 			if(this.newTrack.Points.Count > 0){
 				// Each point gets an equal horizontal slot, e.g. width 408 gives 384 - 32 = 352
 				// px, so 10 points are 35.2 px apart.
-				pointWidth = (double)(rightWidth - leftWidth) / (double)this.newTrack.Points.Count;
+				pointWidth = (double)(rightWidth - leftWidth) / this.newTrack.Points.Count;
 			}
 
 
@@ -477,7 +475,7 @@ namespace GpxEditor
 			// 選択点の位置
 			int selectedIndex = this.listBox_trackPoint.SelectedIndex;
 			if(selectedIndex > 0){
-				g.DrawLine(this.guidePen, leftWidth + (int)((double)selectedIndex * pointWidth), 0, leftWidth + (int)((double)selectedIndex * pointWidth), height);
+				g.DrawLine(this.guidePen, leftWidth + (int)(selectedIndex * pointWidth), 0, leftWidth + (int)(selectedIndex * pointWidth), height);
 			}
 
 			// The first segment starts at the left margin from 0 km/h and 0G, so point 0 itself
@@ -491,7 +489,7 @@ namespace GpxEditor
 				GpxTrackPoint p = this.newTrack.Points[i];
 
 				// 線のX座標
-				int x = (int)(leftWidth + (double)i * pointWidth);
+				int x = (int)(leftWidth + i * pointWidth);
 
 				// Y座標(スピード)
 				int speedY = (int)(height - p.Speed * 3600.0 * (height - zeroGY) / 1000.0 / 100.0);
@@ -735,7 +733,7 @@ namespace GpxEditor
 
 			// Uses the same slot width as the canvas so a click hits the point drawn under the
 			// cursor, e.g. x = 100 with 35.2 px slots gives (100 - 32) / 35.2 = point 1.
-			double pointWidth = (double)(rightWidth - leftWidth) / (double)this.newTrack.Points.Count;
+			double pointWidth = (double)(rightWidth - leftWidth) / this.newTrack.Points.Count;
 
 			return (int)((e.X - leftWidth) / pointWidth);
 		}
