@@ -356,16 +356,15 @@ namespace GpxEditor
 			g.DrawLine(blackPen2, (float)cl, (float)pl, (float)(cl + scalePixels), (float)pl);
 			g.DrawLine(blackPen2, (float)(cl + scalePixels), (float)pl, (float)(cl + scalePixels), (float)pl-4);
 
-			int e;
-			e = (int)(scalePixels / scale);
+			int meters = (int)(scalePixels / scale);
 			string scaleText = "";
-			if (e >= 1000)
+			if (meters >= 1000)
 			{
-				scaleText = Convert.ToString(e / 1000.0) + "km";
+				scaleText = Convert.ToString(meters / 1000.0) + "km";
 			}
 			else
 			{
-				scaleText = Convert.ToString(e) + "m";
+				scaleText = Convert.ToString(meters) + "m";
 			}
 			g.DrawString(scaleText, this.defaultFont, this.blackBrush, new PointF((float)cl+32, (float)pl-12));
 			g.Dispose();
@@ -791,11 +790,11 @@ namespace GpxEditor
 		
 		private void pictureBox_mainCanvas_SizeChanged(object sender, System.EventArgs e)
 		{
-			Control me = sender as Control;
+			Control pictureBox = sender as Control;
 			// The bitmap must match the picture box, because clearing uses the bitmap size while
 			// projection uses the control size.
 			Bitmap oldCanvas = this.mainCanvas;
-			this.mainCanvas = new Bitmap(me.Width, me.Height);
+			this.mainCanvas = new Bitmap(pictureBox.Width, pictureBox.Height);
 			this.pictureBox_mainCanvas.Image = this.mainCanvas;
 			// The first call comes from InitializeComponent, before any canvas exists.
 			if (oldCanvas != null)
