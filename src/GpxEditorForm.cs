@@ -331,8 +331,6 @@ namespace GpxEditor
 				return;
 			}
 
-			double length = gpxData.TrackLength;
-
 			updateListBox(listBox_targetWayPoint, gpxData.WayPoints);
 			updateListBox(listBox_targetRoute, gpxData.Routes);
 			updateListBox(listBox_targetTrack, gpxData.Tracks);
@@ -446,7 +444,7 @@ namespace GpxEditor
 			{
 				// The file dialog starts on the current file's full path. For an untitled file it
 				// starts in the last-used folder instead.
-				dlg.FileName = (targetPath);
+				dlg.FileName = targetPath;
 			}
 			else
 			{
@@ -517,7 +515,7 @@ namespace GpxEditor
 			dlg.Filter = "CSV File (*.csv)|*.csv|All Files (*.*)|*.*";
 			if (targetPath.Length > 0)
 			{
-				dlg.FileName = (Path.GetFileNameWithoutExtension(targetPath) + ".csv");
+				dlg.FileName = Path.GetFileNameWithoutExtension(targetPath) + ".csv";
 			}
 			else
 			{
