@@ -9,7 +9,7 @@ namespace GpxEditor
     public class GpxUtil
     {
         /// <summary>
-        /// Earth радиус
+        /// Earth radius
         /// </summary>
         private static double EarthRadius = 6378137;    // WGS-84 Standard Earth radius
         /// <summary>
